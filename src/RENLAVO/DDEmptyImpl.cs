@@ -1,0 +1,9 @@
+namespace RENLAVO
+{
+    class DDEmptyImpl : DDImpl<DDEmptyIAP, DDEmptyAD, DDEmptyLog, DDEmptyRATE, DDEmptyMoreApps>
+    {
+        public DDEmptyImpl()
+        {
+        }
+    }
+}
