@@ -119,9 +119,8 @@ namespace RENLAVO
         }
 
         /// <summary>
-        /// If a rewarded video is loaded it is shown, but myPageAdShow still runs afterwards with
-        /// the no-ads and cooldown checks skipped, so an interstitial may also be requested and
-        /// aBonusAction may be called by both paths.
+        /// If a rewarded video is loaded it is shown; otherwise myPageAdShow falls back to an
+        /// interstitial with the no-ads and cooldown checks skipped.
         /// </summary>
         public void RewardAdShow(Action<bool> aBonusAction = null)
         {
@@ -140,6 +139,7 @@ namespace RENLAVO
                 };
 
                 Appodeal.show(Appodeal.REWARDED_VIDEO);
+                return;
             }
 
             myPageAdShow(aBonusAction, false);

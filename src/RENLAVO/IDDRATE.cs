@@ -1,0 +1,7 @@
+namespace RENLAVO
+{
+	public interface IDDRATE
+	{
+		void Rate();
+	}
+}
