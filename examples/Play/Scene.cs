@@ -160,6 +160,7 @@ public static class Scene
     static void RegisterResources()
     {
         // prefabs live under an inactive root kept across loads: not in the scene, but Instantiate copies them active
+        if (prefabs) UnityEngine.Object.DestroyImmediate(prefabs);
         prefabs = new GameObject("PrefabAssets");
         prefabs.SetActive(false);
         UnityEngine.Object.DontDestroyOnLoad(prefabs);
@@ -317,6 +318,8 @@ public static class Scene
             {
                 case 4:
                     Obstacle(item, "ZhangAiGroup", o);
+                    var egg = Above(item, "Egg", g, "Untagged", typeof(MeshRenderer), typeof(Egg));
+                    Make("shell", egg.transform);
                     break;
                 case 5:
                     Obstacle(item, "zhangaishuzhi", o);
@@ -337,8 +340,6 @@ public static class Scene
                 case 9:
                     Make("model", At(item, "Dragon", far, typeof(Dragon)), typeof(Animator));
                     Make("model", At(item, "Decal1", far + 60, typeof(Dragon)), typeof(Animator));
-                    var egg = Above(item, "Egg", g, "Untagged", typeof(MeshRenderer), typeof(Egg));
-                    Make("shell", egg.transform);
                     break;
                 case 10:
                     // planks over the gap that crumble when landed on
