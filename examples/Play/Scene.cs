@@ -430,10 +430,13 @@ public static class Scene
         title.musicGo = UI("music", start.transform, typeof(Button));
         UI("off", title.musicGo.transform).SetActive(false);
         title.roleGo = UI("roleBtn", start.transform, typeof(Button));
+        // the role panel: choosing a role closes it (RoleClick), the role button opens it again
+        var rolePanel = UI("unlockPanel", start.transform, typeof(Image));
+        Listen(title.roleGo, () => rolePanel.SetActive(true));
         title.taptoStartGo = UI("taptoStart", start.transform, typeof(Image));
         title.xiaoqiuOld = UI("xiaoqiuOld", start.transform, typeof(Image));
         title.xiaoqiuNew = UI("xiaoqiuNew", start.transform, typeof(Image));
-        title.scrollView = UI("ScrollView", start.transform);
+        title.scrollView = UI("ScrollView", rolePanel.transform);
         title.I1 = UI("I1", start.transform, typeof(Image));
         title.appBtn = UI("app", start.transform, typeof(Button));
         title.pinglunBtn = UI("pinglun", start.transform, typeof(Button));
@@ -453,7 +456,6 @@ public static class Scene
         title.inputGQ = UI("inputGQ", start.transform, typeof(InputField)).GetComponent<InputField>();
         title.inputGQBtn = UI("inputGQBtn", start.transform, typeof(Button));
         Listen(title.inputGQBtn, title.InputGQBtn);
-        UI("unlockPanel", start.transform, typeof(Image));
         UI("newSkin", start.transform, typeof(Image), typeof(Newskin));
         var tos = UI("TermsBtn", start.transform, typeof(MainAI));
         Listen(tos, tos.GetComponent<MainAI>().OnTermOfService);

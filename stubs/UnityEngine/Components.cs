@@ -147,17 +147,7 @@ public class TextMesh : Component
 {
     string value = "";
 
-    // each change to a different value is one screen line: "<path>: <text>"
-    public string text
-    {
-        get { return value; }
-        set
-        {
-            if (this.value == value) return;
-            this.value = value;
-            Host.Print(transform.Path() + ": " + value);
-        }
-    }
+    public string text { get { return value; } set { Host.ShowText(this, ref this.value, value); } }
 }
 
 public class AudioClip : Object { }

@@ -36,6 +36,14 @@ public static class Host
     public static Action<string> Output { get => output; set => output = value ?? Console.WriteLine; }
     internal static void Print(string line) => output(line);
 
+    // the screen: each change of a text to a different value is one line, "<path>: <text>"
+    internal static void ShowText(Component owner, ref string field, string value)
+    {
+        if (field == value) return;
+        field = value;
+        Print(owner.transform.Path() + ": " + value);
+    }
+
     public static void RegisterScene(string name, Action builder) => scenes[name] = builder;
     // a GameObject registered as a resource becomes a prefab asset: it leaves the world (no messages, not
     // found, not hit, kept across scene loads, inactive in the hierarchy) and Instantiate makes live copies

@@ -33,17 +33,7 @@ namespace UnityEngine.UI
     {
         string value = "";
 
-        // each change to a different value is one screen line: "<path>: <text>"
-        public string text
-        {
-            get { return value; }
-            set
-            {
-                if (this.value == value) return;
-                this.value = value;
-                Host.Print(transform.Path() + ": " + value);
-            }
-        }
+        public string text { get { return value; } set { Host.ShowText(this, ref this.value, value); } }
     }
 
     public class Image : Graphic
