@@ -117,6 +117,26 @@ public class PlayTests : GameTest
     }
 
     [Fact]
+    public void Job7_HazardsCycleHideTheWallsBelowAndTheDragonWakesAsTheBallComes()
+    {
+        Start();
+        var beam = Find("/Cylinder/wallItem7/Laser/zhangai").GetComponent<BoxCollider>();
+        var fire = Find("/Cylinder/wallItem12/penhuo/zhangai");
+        var dragon = Find("/Cylinder/wallItem9/Dragon/model").GetComponent<Animator>();
+        Assert.Null(Find("/Cylinder/wallItem22"));
+        Play("wait 0.9");
+        Assert.True(beam.enabled);
+        Assert.NotNull(Find("/Cylinder/wallItem8/thunder/LeiLiZi(Clone)"));
+        Play("wait 1.9");
+        Assert.False(beam.enabled);
+        Assert.False(fire.activeSelf);
+        Assert.False(dragon.GetBool("IsShout"));
+        Play("drag 30", "wait 2");
+        for (int i = 0; i < 5; i++) Play("drag 30", "wait 1.2");
+        Assert.True(dragon.GetBool("IsShout"));
+    }
+
+    [Fact]
     public void Job17_SmallEffectsRunInTheScene()
     {
         Start();
