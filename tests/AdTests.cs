@@ -58,6 +58,18 @@ public class AdTests : GameTest
     }
 
     [Fact]
+    public void ALoadedRewardedVideoIsShownAloneAndRewardsOnce()
+    {
+        var ad = new DDAppodealAD();
+        Appodeal.cache(Appodeal.INTERSTITIAL | Appodeal.REWARDED_VIDEO);
+        Lines.Clear();
+        ad.RewardAdShow(bonus.Add);
+        Host.Run(1);
+        Assert.Equal(new[] { "Appodeal: rewarded video shown, finished and closed" }, Lines.FindAll(l => l.StartsWith("Appodeal")));
+        Assert.Equal(new[] { true }, bonus);
+    }
+
+    [Fact]
     public void RewardWithoutAVideoFallsBackToAnInterstitialAndRewardsOnce()
     {
         var ad = new DDAppodealAD();
