@@ -135,6 +135,15 @@ public static class Scene
     }
 
     // a pick-up or trap hanging above a gap (trigger collider)
+    // a needle that NewObstacle animates by its name; the ball dies on touching it
+    static void Needle(Transform parent, string name, float height)
+    {
+        var needle = Make(name, parent, typeof(NewObstacle));
+        needle.transform.localScale = new Vector3(0.06f, height, 0.06f);
+        needle.AddComponent<BoxCollider>().isTrigger = true;
+        needle.tag = "ZhangAi";
+    }
+
     static GameObject Above(Transform item, string name, float angle, string tag, params Type[] components)
     {
         var go = Box(At(item, name + "Pivot", angle), name, new Vector3(0.3f, 0.3f, 0.3f), 0.45f, components);
@@ -352,10 +361,7 @@ public static class Scene
                 case 11:
                     var needles = At(item, "needles", o);
                     Make("base", needles, typeof(MeshRenderer));
-                    var needle = Make("Needle", needles, typeof(NewObstacle));
-                    needle.transform.localScale = new Vector3(0.06f, 0.01f, 0.06f);
-                    needle.AddComponent<BoxCollider>().isTrigger = true;
-                    needle.tag = "ZhangAi";
+                    Needle(needles, "Needle", 0.01f);
                     Zhangai(At(item, "Txing", far, typeof(NewObstacle)));
                     break;
                 case 12:
@@ -369,10 +375,7 @@ public static class Scene
                 case 14:
                     var group = At(item, "needles", o);
                     group.localScale = new Vector3(1, 0.02f, 1);
-                    var un = Make("UnlockedNeedle", group, typeof(NewObstacle));
-                    un.transform.localScale = new Vector3(0.06f, 0.5f, 0.06f);
-                    un.AddComponent<BoxCollider>().isTrigger = true;
-                    un.tag = "ZhangAi";
+                    Needle(group, "UnlockedNeedle", 0.5f);
                     Zhangai(At(item, "LulockedLg", far, typeof(NewObstacle)));
                     break;
                 case 15:
