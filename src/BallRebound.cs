@@ -201,8 +201,8 @@ public class BallRebound : MonoBehaviour {
         if (isCanPanDuanNewVersionDeath)
         {
             // Fails the run when the top wall rises to within 0.3 below the camera;
-            // isNewVersionGameOver keeps this from firing more than once, and the check is only
-            // armed 0.3 s after a scoring gap.
+            // isNewVersionGameOver keeps this from firing more than once until a revive
+            // (CreateNewWall) clears it, and the check is only armed 0.3 s after a scoring gap.
             if (cylinderGo.transform.GetChild(0).position.y - camPos.transform.position.y > -0.3f && !isNewVersionGameOver)
             {
                 isNewVersionGameOver = true;
@@ -955,8 +955,6 @@ public class BallRebound : MonoBehaviour {
                         {
                             xiaoqiu小球碎片(true);
                             GamePool.MusicGlass();
-                            stepIndex++;     //加入进度条
-                            Schedule();
                             GameObject go1 = GameObject.Instantiate(RENLAVO.DDResourcesDD.Load<GameObject>("Prefabs/WallParticleGlass"));
                             go1.transform.localScale = Vector3.one;
                             go1.transform.position = hit.collider.transform.position;
@@ -1680,6 +1678,7 @@ public class BallRebound : MonoBehaviour {
     {
         DontDestroy.Instance.isCylinderMove = false;
         isCanPanDuanNewVersionDeath = false;
+        isNewVersionGameOver = false;
 
         {
 

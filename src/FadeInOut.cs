@@ -40,7 +40,7 @@ public class FadeInOut : MonoBehaviour
         // 我们会用设置outline的alpha通道来手动的开启或关闭outline, 以便让对象可以渐隐。
         if (mat)
         {
-            Color color = mat.GetColor("_Color");
+            Color color = mat.GetColor("_OutlineColor");
             // Alpha counts down from lifeCycle to 0. For example, with the default 2 it is 1.5
             // after half a second.
             color.a = delta2;

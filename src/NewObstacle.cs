@@ -22,10 +22,12 @@ public class NewObstacle : MonoBehaviour {
 
     /// <summary>
     /// Start runs only once, so re-enabling the object (e.g. from a pool) restarts the name-based
-    /// animations here; isStart keeps this from doubling the first Start call.
+    /// animations here, after killing the tweens of the last activation; isStart keeps this from
+    /// doubling the first Start call.
     /// </summary>
     private void OnEnable() {
         if (isStart) {
+            transform.DOKill();
             StartFunction();
         }
     }
@@ -38,8 +40,8 @@ public class NewObstacle : MonoBehaviour {
 	}
 
     /// <summary>
-    /// Tweens started here with infinite loops are not killed on disable, so each re-enable adds
-    /// another looping tween on top of the old one.
+    /// Tweens started here with infinite loops are not killed on disable; OnEnable kills them
+    /// before starting new ones.
     /// </summary>
     private void StartFunction() {
         if (transform.name == "DKGO") {

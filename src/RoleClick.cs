@@ -98,7 +98,7 @@ public class RoleClick : MonoBehaviour {
             isRoleOPEN = true;
         }
         if (jiesuoIndex <= GamePref.sInstance.CurrentGuanQia当前关卡 || isRoleOPEN) {
-            GameObject unlock = GameObject.Find("/Canvas/Start/unlockPanel");
+            GameObject unlock = GameObject.Find("/Canvas/Start").transform.Find("unlockPanel").gameObject;
             unlock.gameObject.SetActive(false);
             // Clears the selection on every role under both groups before marking this one.
             transform.parent.parent.transform.GetChild(0).GetComponent<RoleManager>().SetChildIsClickFalse();
@@ -164,6 +164,7 @@ public class RoleClick : MonoBehaviour {
             transform.parent.transform.GetChild(0).gameObject.SetActive(false);
         } else if (name == "Role10") {
             seq.Kill();
+            transform.localScale = Vector3.one;
             transform.parent.transform.GetChild(0).gameObject.SetActive(false);
         } else {
             anim.SetBool("IsClick", false);

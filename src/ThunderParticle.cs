@@ -12,7 +12,7 @@ public class ThunderParticle : MonoBehaviour {
 	bool isMusic;
 
     /// <summary>
-    /// Runs on enable as well as Start, so the first activation starts two lightning loops.
+    /// Runs on each activation, the first one included, so one lightning loop runs while active.
     /// </summary>
     private void OnEnable() {
         cam = GameObject.Find("3DCamera");
@@ -22,7 +22,6 @@ public class ThunderParticle : MonoBehaviour {
     // Use this for initialization
     void Start () {
         cam = GameObject.Find("3DCamera");
-        StartCoroutine (ThunderTime ());
 	}
 	
 	// Update is called once per frame

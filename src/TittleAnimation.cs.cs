@@ -236,8 +236,10 @@ public class TittleAnimation : MonoBehaviour {
 	}
 
 	public void InputGQBtn(){
-		// int.Parse throws on empty or non-numeric text, and the scene is not loaded then.
-		GamePref.sInstance.CurrentGuanQia当前关卡 = int.Parse (inputGQ.text);	
+		// Empty or non-numeric text leaves the level as it is, and the scene is not loaded then.
+		int guanqia;
+		if (!int.TryParse (inputGQ.text, out guanqia)) return;
+		GamePref.sInstance.CurrentGuanQia当前关卡 = guanqia;	
 		DDLoadLevel.LoadRoot ("main");
 	}
 }

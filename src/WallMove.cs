@@ -14,7 +14,7 @@ public class WallMove : MonoBehaviour {
 
         rot = transform.rotation.y;
         seq = DOTween.Sequence();
-        StartCoroutine(WallMove障碍移动());
+        StartCoroutine("WallMove障碍移动");
     }
 
     //创建协程方法
@@ -32,13 +32,13 @@ public class WallMove : MonoBehaviour {
     {
         seq.Kill();
 
-        StopCoroutine(WallMove障碍移动());
+        StopCoroutine("WallMove障碍移动");
  
     }
     public void PlayWallMove开始移动障碍()
     {
         // Starts a new one-second wait before the swing is appended.
-        StartCoroutine(WallMove障碍移动());
+        StartCoroutine("WallMove障碍移动");
     }
 
     void FixedUpdate ()

@@ -59,6 +59,17 @@ public class PlayTests : GameTest
     }
 
     [Fact]
+    public void Job3_TheRisingTowerEndsTheRunAgainAfterARevive()
+    {
+        Start();
+        Play("wait 2", "drag 30", "wait 8");
+        Assert.True(Saw("/Canvas/Game/Completed/Text: completed 16%"));
+        Play("click /Canvas/Game/GameOver/ContinueButton", "wait 1.5", "drag 60", "wait 7.5");
+        InOrder(Score + "4", "/Canvas/Game/OtherGo/continue/Text: 5");
+        Assert.Equal(2, Pref.GuanQiaNanDu);
+    }
+
+    [Fact]
     public void Job4_TheContinueButtonRevivesTheBallAfterARewardedVideo()
     {
         Start();
@@ -126,7 +137,7 @@ public class PlayTests : GameTest
         Assert.Null(Find("/Cylinder/wallItem22"));
         Play("wait 0.9");
         Assert.True(beam.enabled);
-        Assert.NotNull(Find("/Cylinder/wallItem8/thunder/LeiLiZi(Clone)"));
+        Assert.Single(Find("/Cylinder/wallItem8/thunder").transform.Cast<Transform>(), t => t.name == "LeiLiZi(Clone)");
         Play("wait 1.9");
         Assert.False(beam.enabled);
         Assert.False(fire.activeSelf);
@@ -150,7 +161,13 @@ public class PlayTests : GameTest
         RENLAVO.DDDebug.DumpTransform(Find("/Decor").transform);
         Assert.Contains(Lines, l => l.StartsWith("Transform结构: 0.Decor") && l.Contains("    1.FadeOut"));
 
+        var outline = Find("/Decor/FadeOut").GetComponent<MeshRenderer>().material;
+        outline.SetColor("_Color", new Color(1, 0, 0));
+        outline.SetColor("_OutlineColor", new Color(0, 0, 1));
         Play("wait 0.3");
+        var faded = outline.GetColor("_OutlineColor");
+        Assert.Equal((0f, 0f, 1f), (faded.r, faded.g, faded.b));
+        Assert.InRange(faded.a, 1.5f, 1.9f);
         Assert.Equal(0.75f, Find("/Canvas/Game/OtherGo/continue").transform.localScale.x, 1);
         Assert.NotNull(Find("/Decor/FadeOut"));
         Play("wait 1.2");

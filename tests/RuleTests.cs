@@ -126,7 +126,7 @@ public class RuleTests : GameTest
     [InlineData(10, 300)]
     public void EachRoleOpensAtItsLevel(int role, int level)
     {
-        string click = "click /Canvas/Start/unlockPanel/ScrollView/Content/Roles" + (role < 6 ? 0 : 1) + "/Role" + role;
+        string click = "click /Canvas/Start/ScrollView/Content/Roles" + (role < 6 ? 0 : 1) + "/Role" + role;
         Start();
         Pref.CurrentGuanQia当前关卡 = level - 1;
         Play(click);
@@ -142,12 +142,12 @@ public class RuleTests : GameTest
     {
         Pref.PlayerIndex哪个角色 = 5;
         Start();
-        Play("click /Canvas/Start/unlockPanel/ScrollView/Content/Roles0/Role0");
+        Play("click /Canvas/Start/ScrollView/Content/Roles0/Role0");
         Assert.Equal(0, Pref.PlayerIndex哪个角色);
         Assert.Equal(1, Pref.PlayerMode小球还是人物);
         Pref.WeekSubscription = true;
         Start();
-        Play("click /Canvas/Start/unlockPanel/ScrollView/Content/Roles1/Role10");
+        Play("click /Canvas/Start/ScrollView/Content/Roles1/Role10");
         Assert.Equal(10, Pref.PlayerIndex哪个角色);
         Assert.Equal(0, Pref.PlayerMode小球还是人物);
         Assert.False(SawStart("/Canvas/UnLockPanel"));

@@ -50,6 +50,8 @@ public class ServiceTests : GameTest
             _DDUploadInfo.UploadStartupEvent();
             Play("focus off", "wait 301", "focus on");
             RunUntil(() => SawStart("UploadStartup() done, , ") && SawStart("UploadResume() done, , "));
+            Assert.True(SawStart("UploadStartup() done, , https://ads.example/ad/adv2/adv2_android_ini.php?"));
+            Assert.True(SawStart("UploadResume() done, , https://ads.example/ad/php/resume.php?"));
             Assert.NotEmpty(web.To("/ad/adv2/adv2_android_ini.php"));
             Assert.Single(web.To("/ad/php/resume.php"));
         }

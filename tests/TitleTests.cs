@@ -7,7 +7,7 @@ using Xunit;
 /// </summary>
 public class TitleTests : GameTest
 {
-    const string Roles = "/Canvas/Start/unlockPanel/ScrollView/Content/Roles0/";
+    const string Roles = "/Canvas/Start/ScrollView/Content/Roles0/";
 
     [Fact]
     public void Job8_TheTitleShowsTheBannerMutesAndLetsTheBallLeave()
@@ -47,8 +47,10 @@ public class TitleTests : GameTest
         Assert.Equal(2, Pref.PlayerIndex哪个角色);
         Assert.Equal(1, Pref.PlayerMode小球还是人物);
         Assert.Null(Find("/Canvas/Start/unlockPanel"));
-        Play("click /Canvas/Start/roleBtn");
         Assert.NotNull(Find(Roles + "Role2/selected"));
+        Play("click " + Roles + "Role0");
+        Assert.Equal(0, Pref.PlayerIndex哪个角色);
+        Assert.Null(Find(Roles + "Role2/selected"));
     }
 
     [Theory]

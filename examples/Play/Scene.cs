@@ -433,13 +433,12 @@ public static class Scene
         title.musicGo = UI("music", start.transform, typeof(Button));
         UI("off", title.musicGo.transform).SetActive(false);
         title.roleGo = UI("roleBtn", start.transform, typeof(Button));
-        // the role panel: choosing a role closes it (RoleClick), the role button opens it again
-        var rolePanel = UI("unlockPanel", start.transform, typeof(Image));
-        Listen(title.roleGo, () => rolePanel.SetActive(true));
+        // a blank panel that choosing a role closes (RoleClick); the roles sit in ScrollView
+        UI("unlockPanel", start.transform, typeof(Image));
         title.taptoStartGo = UI("taptoStart", start.transform, typeof(Image));
         title.xiaoqiuOld = UI("xiaoqiuOld", start.transform, typeof(Image));
         title.xiaoqiuNew = UI("xiaoqiuNew", start.transform, typeof(Image));
-        title.scrollView = UI("ScrollView", rolePanel.transform);
+        title.scrollView = UI("ScrollView", start.transform);
         title.I1 = UI("I1", start.transform, typeof(Image));
         title.appBtn = UI("app", start.transform, typeof(Button));
         title.pinglunBtn = UI("pinglun", start.transform, typeof(Button));

@@ -134,7 +134,7 @@ namespace RENLAVO
                     this.UpdateLastShowAdTime();
                     if (aBonusAction != null)
                     {
-                        aBonusAction(true);
+                        aBonusAction(aIsBonus);
                     }
                 };
 
@@ -277,7 +277,7 @@ namespace RENLAVO
             mIsPageShowing = false;
         }
 
-        internal void OnRewardClose()
+        internal void OnRewardClose(bool aFinished)
         {
             this.RewardAdIsReady();
             //关闭的时候更新时间 冲突 但是又不冲突 看到的时候Update一次 关闭的时候再Update一次 ，其实就是在点击的时候把时间交给了这里
@@ -288,7 +288,7 @@ namespace RENLAVO
             {
                 try
                 {
-                    mRewardBonusAction(true);
+                    mRewardBonusAction(aFinished);
                 }
                 catch (Exception e)
                 {
@@ -395,7 +395,7 @@ namespace RENLAVO
 
             DDMTDelayCallManager.sInstance.MTDelayCall(0, () =>
             {
-                mParent.OnRewardClose();
+                mParent.OnRewardClose(finished);
             });
 
         }

@@ -12,8 +12,8 @@ namespace RENLAVO
         /// Startup report goes to this URL with every device parameter from GetUploadUrlParams
         /// appended as a query string.
         /// </summary>
-        static string ad_ini_url = "http://ads.example/ad/adv2/adv2_android_ini.php";
-        static public string php_resume_url = "http://ads.example/ad/php/resume.php";
+        static string ad_ini_url = "https://ads.example/ad/adv2/adv2_android_ini.php";
+        static public string php_resume_url = "https://ads.example/ad/php/resume.php";
 
         /// <summary>
         /// Realtime of the last report sent; UploadResumeEvent measures from here, so
@@ -117,15 +117,15 @@ namespace RENLAVO
         }
 
         /// <summary>
-        /// Offset of local time from UTC in whole minutes; the +0.5 rounds the fractional result so
-        /// that, for example, 479.9998 minutes becomes 480 rather than 479.
+        /// Offset of local time from UTC in whole minutes, rounded so that, for example, 479.9998
+        /// minutes becomes 480 rather than 479 and -300.0002 becomes -300.
         /// </summary>
         static public int GetLocalTimeZoneMinute()
         {
             var aL = DateTime.Now;
             var aU = DateTime.UtcNow;
 
-            return (int)((aL - aU).TotalMinutes + 0.5);  //修正问题
+            return (int)Math.Round((aL - aU).TotalMinutes);  //修正问题
         }
 
         public static string GetLocalTime()

@@ -39,7 +39,7 @@ namespace DG.Tweening
 
     public class Tweener : Tween
     {
-        readonly UnityEngine.Object target;
+        internal readonly UnityEngine.Object target;
         readonly Func<Action<float>> setup;   // takes the start value, returns the setter for an eased fraction
         Action<float> apply;
 

@@ -91,6 +91,13 @@ namespace DG.Tweening
                 return f => image.fillAmount = a + (end - a) * f;
             });
 
+        // Kills the running tweens of this object.
+        public static void DOKill(this Component target)
+        {
+            foreach (var t in DOTween.running)
+                if (t is Tweener w && w.target == target) t.Kill();
+        }
+
         static Tweener Make(UnityEngine.Object target, float duration, Func<Action<float>> setup) =>
             DOTween.Play(new Tweener(target, duration, setup));
 

@@ -117,7 +117,7 @@ public class Transform : Component, IEnumerable
     }
 
     // relative path of child names, inactive children included
-    internal Transform Find(string path)
+    public Transform Find(string path)
     {
         var t = this;
         foreach (var part in path.Split('/'))
