@@ -140,15 +140,7 @@ public class BallRebound : MonoBehaviour {
 
         ballColor = RENLAVO.DDResourcesDD.Load<Material>("Materials/BallColor");
 
-        int i = 0;
-
-        if (GamePref.sInstance.PlayerIndex哪个角色 == 0)
-        {
-            i = 0;
-        }
-
-        // i is always 0 here, so the role material index is the role index itself.
-        colorRole = RENLAVO.DDResourcesDD.Load<Material>(string.Format("Materials/ColorRole{0}", GamePref.sInstance.PlayerIndex哪个角色+i));
+        colorRole = RENLAVO.DDResourcesDD.Load<Material>(string.Format("Materials/ColorRole{0}", GamePref.sInstance.PlayerIndex哪个角色));
         colorIndex = RENLAVO.DDResourcesDD.Load<Material>(string.Format("Materials/Color{0}", GamePref.sInstance.ColorIndex));
 
         // A shield subscription starts every level with the shield already active.
@@ -299,11 +291,6 @@ public class BallRebound : MonoBehaviour {
                 }
                 else
                 {
-                    int i = 0;
-                    if (GamePref.sInstance.PlayerIndex哪个角色 == 0)
-                    {
-                        i = 1;
-                    }
                     transform.GetChild(1).gameObject.SetActive(false);
                     if (collider.transform.parent.parent.GetChild(0).name == "WallShow")
                     {
@@ -364,14 +351,14 @@ public class BallRebound : MonoBehaviour {
                 {
                     isZone--;
                     chushiCamPos = collider.transform.parent.position.y;
-                    transform.GetChild(3).GetChild(0).GetComponent<ParticleSystem>().startColor = new Color(255 / 255f, 255 / 255f, 255 / 255f, 61 / 255f); ;
+                    transform.GetChild(3).GetChild(0).GetComponent<ParticleSystem>().startColor = new Color(255 / 255f, 255 / 255f, 255 / 255f, 61 / 255f);
                     transform.GetChild(3).GetChild(1).GetComponent<ParticleSystem>().startColor = new Color(255 / 255f, 255 / 255f, 255 / 255f, 61 / 255f);
                 }
                 else
                 {
                     chushiCamPos = collider.transform.parent.position.y;
                     isZone--;
-                    transform.GetChild(3).gameObject.SetActive(false); ; //光环
+                    transform.GetChild(3).gameObject.SetActive(false); //光环
 
                     Destroy(collider.transform.parent.gameObject);
                 }
@@ -544,11 +531,6 @@ public class BallRebound : MonoBehaviour {
                     }
                     else
                     {
-                        int i = 0;
-                        if (GamePref.sInstance.PlayerIndex哪个角色 == 0)
-                        {
-                            i = 1;
-                        }
 
                         transform.GetChild(1).gameObject.SetActive(false);
 
@@ -609,7 +591,7 @@ public class BallRebound : MonoBehaviour {
                         DDLog.Log(hit.collider.transform.name, hit.collider.transform.parent.name);
                         isZone--;
                         chushiCamPos = hit.collider.transform.parent.position.y;
-                        transform.GetChild(3).GetChild(0).GetComponent<ParticleSystem>().startColor = new Color(255 / 255f, 255 / 255f, 255 / 255f, 61 / 255f); ;
+                        transform.GetChild(3).GetChild(0).GetComponent<ParticleSystem>().startColor = new Color(255 / 255f, 255 / 255f, 255 / 255f, 61 / 255f);
                         transform.GetChild(3).GetChild(1).GetComponent<ParticleSystem>().startColor = new Color(255 / 255f, 255 / 255f, 255 / 255f, 61 / 255f);
                     }
                     else
@@ -786,11 +768,6 @@ public class BallRebound : MonoBehaviour {
                         }
                         else
                         {
-                            int i = 0;
-                            if (GamePref.sInstance.PlayerIndex哪个角色 == 0)
-                            {
-                                i = 1;
-                            }
                             hit.collider.transform.parent.GetChild(0).transform.GetComponent<MeshRenderer>().material = colorRole;
                             rigidbodyCom.velocity = new Vector3(0, upvelocity + cylinderMoveSpeedNewVersion*100f , 0);
                         }
@@ -818,7 +795,7 @@ public class BallRebound : MonoBehaviour {
                         {
                             isZone--;
                             chushiCamPos = hit.collider.transform.parent.position.y;
-                            transform.GetChild(3).GetChild(0).GetComponent<ParticleSystem>().startColor = new Color(255 / 255f, 255 / 255f, 255 / 255f, 61 / 255f); ;
+                            transform.GetChild(3).GetChild(0).GetComponent<ParticleSystem>().startColor = new Color(255 / 255f, 255 / 255f, 255 / 255f, 61 / 255f);
                             transform.GetChild(3).GetChild(1).GetComponent<ParticleSystem>().startColor = new Color(255 / 255f, 255 / 255f, 255 / 255f, 61 / 255f);
                         }
                         else
@@ -911,11 +888,6 @@ public class BallRebound : MonoBehaviour {
                         }
                         else
                         {
-                            int i = 0;
-                            if (GamePref.sInstance.PlayerIndex哪个角色 == 0)
-                            {
-                                i = 1;
-                            }
                             rigidbodyCom.velocity = new Vector3(0, upvelocity + cylinderMoveSpeedNewVersion * 100f, 0);
                         }
                         zoneIndex = 1;
@@ -940,7 +912,7 @@ public class BallRebound : MonoBehaviour {
                         {
                             isZone--;
                             chushiCamPos = hit.collider.transform.parent.position.y;
-                            transform.GetChild(3).GetChild(0).GetComponent<ParticleSystem>().startColor = new Color(255 / 255f, 255 / 255f, 255 / 255f, 61 / 255f); ;
+                            transform.GetChild(3).GetChild(0).GetComponent<ParticleSystem>().startColor = new Color(255 / 255f, 255 / 255f, 255 / 255f, 61 / 255f);
                             transform.GetChild(3).GetChild(1).GetComponent<ParticleSystem>().startColor = new Color(255 / 255f, 255 / 255f, 255 / 255f, 61 / 255f);
                         }
                         else
@@ -1259,14 +1231,8 @@ public class BallRebound : MonoBehaviour {
                 {
 
 
-                    bool camPosMove = true;
                     camMoveSpeedLerp = camMoveSpeed;
-                    if (camPosMove)
-                    {
-                        camPos.transform.position = (new Vector3(0, camMoveSpeedLerp, 0) + camPos.transform.position);
-
-
-                    }
+                    camPos.transform.position = (new Vector3(0, camMoveSpeedLerp, 0) + camPos.transform.position);
 
                 }
             }
@@ -1624,9 +1590,6 @@ public class BallRebound : MonoBehaviour {
             go.transform.localScale = Vector3.one;
             go.transform.position = obj.transform.position;
 
-
-            int i = 0;
-
             if (isFire)
             {
                 if (GamePref.sInstance.PlayerMode小球还是人物 == 0)
@@ -1635,12 +1598,8 @@ public class BallRebound : MonoBehaviour {
                 }
                 else
                 {
-                    if (GamePref.sInstance.PlayerIndex哪个角色 == 0)
-                    {
-                        i = 0;
-                    }
                     DDLog.Log(GamePref.sInstance.PlayerIndex哪个角色);
-                    go.GetComponent<ParticleSystemRenderer>().material = RENLAVO.DDResourcesDD.Load<Material>(string.Format("Materials/ColorRole{0}", GamePref.sInstance.PlayerIndex哪个角色 + i));
+                    go.GetComponent<ParticleSystemRenderer>().material = RENLAVO.DDResourcesDD.Load<Material>(string.Format("Materials/ColorRole{0}", GamePref.sInstance.PlayerIndex哪个角色));
                 }
             }
             else
@@ -1652,7 +1611,7 @@ public class BallRebound : MonoBehaviour {
                 }
                 else
                 {
-                    go.GetComponent<ParticleSystemRenderer>().material = RENLAVO.DDResourcesDD.Load<Material>(string.Format("Materials/ColorGreen{0}", GamePref.sInstance.ColorIndex+i));
+                    go.GetComponent<ParticleSystemRenderer>().material = RENLAVO.DDResourcesDD.Load<Material>(string.Format("Materials/ColorGreen{0}", GamePref.sInstance.ColorIndex));
                 }
             }
 
@@ -1693,11 +1652,10 @@ public class BallRebound : MonoBehaviour {
             // chushiCamPos is overwritten on the next line, so only the camera's current height is
             // kept.
             chushiCamPos = wall.transform.position.y +3f-(chushiCamPos - camPos.transform.position.y);
-            float time = 1f;
             chushiCamPos = camPos.transform.position.y;
             camPos.transform.DOMoveY(wall.transform.position.y + 2.5f, 1);
            
-            transform.position = new Vector3(0, wall.transform.position.y + time, posDeath.z);
+            transform.position = new Vector3(0, wall.transform.position.y + 1f, posDeath.z);
 
             isDeathDontFanTan = false;
             StartCoroutine(iskinematicTime());
@@ -1876,7 +1834,7 @@ public class BallRebound : MonoBehaviour {
         yield return new WaitForSeconds(0.3f);
         transform.GetChild(1).gameObject.SetActive(true); //拖尾
         tra = transform.GetChild(1).GetComponent<TrailRenderer>();
-        tra.material = RENLAVO.DDResourcesDD.Load<Material>(string.Format("Materials/Color{0}", GamePref.sInstance.ColorIndex+9)); ;
+        tra.material = RENLAVO.DDResourcesDD.Load<Material>(string.Format("Materials/Color{0}", GamePref.sInstance.ColorIndex+9));
         tra.time = 0.3f;
     }
 
@@ -1919,8 +1877,7 @@ public class BallRebound : MonoBehaviour {
     /// </summary>
     IEnumerator DaoJiShiTime()
     {
-        int i = 5;
-        for (; i > 0; i--)
+        for (int i = 5; i > 0; i--)
         {
             continueImg.transform.GetChild(1).transform.GetComponent<Text>().text = i.ToString();
             yield return new WaitForSeconds(1f);

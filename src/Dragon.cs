@@ -70,12 +70,10 @@ public class Dragon : MonoBehaviour
         {//是Decal里的巨龙
             if (transform.name == "Decal1")
             {
-                float time = 2;
-                time = 1;
-                // With time fixed at 1, timer counts seconds. Decal1 sweeps with a growing step
-                // angle for moveSpeed seconds (4, or 2 after re-enable), then turns a fixed
-                // moveSpeed degrees per physics step.
-                timer += Time.deltaTime * 1 / time;
+                // timer counts seconds. Decal1 sweeps with a growing step angle for moveSpeed
+                // seconds (4, or 2 after re-enable), then turns a fixed moveSpeed degrees per
+                // physics step.
+                timer += Time.deltaTime;
                 if (timer > moveSpeed)
                 {//控制走3秒后换方向
                     DragonMove();
@@ -110,7 +108,7 @@ public class Dragon : MonoBehaviour
                 // follows the dragon.
                 if (GamePref.sInstance.MusicBtnOn == 0)
                 {
-                    AudioSource a = GameObject.Instantiate(RENLAVO.DDResourcesDD.Load<GameObject>("Prefabs/MusicStorm").transform.GetComponent<AudioSource>()) as AudioSource;
+                    AudioSource a = GameObject.Instantiate(RENLAVO.DDResourcesDD.Load<GameObject>("Prefabs/MusicStorm").transform.GetComponent<AudioSource>());
                     a.transform.SetParent(transform);
                 }
             }

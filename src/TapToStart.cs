@@ -44,6 +44,6 @@ public class TapToStart : MonoBehaviour {
 		if (xuanGuanCoroutine != null) {
 			StopCoroutine (xuanGuanCoroutine);
 		}
-        transform.DOScale(Vector3.one * 0.0f, 0.3f);
+        transform.DOScale(Vector3.zero, 0.3f);
     }
 }

@@ -39,7 +39,7 @@ public class WoodenpileObstrcet : MonoBehaviour
 				isTrigger = true;
 				// Fires once and sets the multiplier to half the new-version speed, not half the
 				// current value.
-				DontDestroy.Instance.mulCylinderMoveSpeed = DontDestroy.Instance.cylinderMoveSpeedNewVersion / (2);
+				DontDestroy.Instance.mulCylinderMoveSpeed = DontDestroy.Instance.cylinderMoveSpeedNewVersion / 2;
 			}
 		}
 	}

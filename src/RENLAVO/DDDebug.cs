@@ -63,7 +63,7 @@ namespace RENLAVO
 
             foreach (Transform item in t)
             {
-                DumpTransform((Transform)item, sb, level + 1);
+                DumpTransform(item, sb, level + 1);
             }
 
             if (aIsTop)
