@@ -108,8 +108,8 @@ public class Dragon : MonoBehaviour
                 // follows the dragon.
                 if (GamePref.sInstance.MusicBtnOn == 0)
                 {
-                    AudioSource a = GameObject.Instantiate(RENLAVO.DDResourcesDD.Load<GameObject>("Prefabs/MusicStorm").transform.GetComponent<AudioSource>());
-                    a.transform.SetParent(transform);
+                    AudioSource music = GameObject.Instantiate(RENLAVO.DDResourcesDD.Load<GameObject>("Prefabs/MusicStorm").transform.GetComponent<AudioSource>());
+                    music.transform.SetParent(transform);
                 }
             }
         }

@@ -21,8 +21,8 @@ public class Egg : MonoBehaviour
         // name.
         if (GameObject.Find("role/dragon") != null)
         {
-            GameObject a = GameObject.Find("role/dragon");
-            a.transform.GetComponent<XiaoHuoLong>().DragonLeave();
+            GameObject dragon = GameObject.Find("role/dragon");
+            dragon.transform.GetComponent<XiaoHuoLong>().DragonLeave();
         }
 
         //生成毒牛

@@ -69,8 +69,8 @@ public class NewObstacle : MonoBehaviour {
 		} else if (transform.name=="ObstacleWall") {
 			StartCoroutine(ObstacleHideOrShowWall());
 		} else if (transform.name == "dun" || transform.name == "zone") {
-			float a = transform.localPosition.y;
-			transform.DOLocalMoveY(a + 0.003f, 1.5f).SetLoops(-1, LoopType.Yoyo);
+			float posY = transform.localPosition.y;
+			transform.DOLocalMoveY(posY + 0.003f, 1.5f).SetLoops(-1, LoopType.Yoyo);
         }
 
         // This runs in addition to any name branch, so a tagged object can get two animations at
@@ -236,8 +236,8 @@ public class NewObstacle : MonoBehaviour {
 	}
 
 	public void PropDunAndZone () {
-		float a = transform.localPosition.y;
-		transform.DOLocalMoveY(a + 0.001f, 0.5f).SetLoops(-1, LoopType.Yoyo);
+		float posY = transform.localPosition.y;
+		transform.DOLocalMoveY(posY + 0.001f, 0.5f).SetLoops(-1, LoopType.Yoyo);
 	}
 
 	/// <summary>
@@ -271,15 +271,15 @@ public class NewObstacle : MonoBehaviour {
 	private void FixedUpdate () {
 		if (isLrgo) {
 			if(isCam){
-				float a = cam.transform.position.y - transform.position.y;
+				float length = cam.transform.position.y - transform.position.y;
 				GameObject role=GameObject.Find("role");
 				if(role!=null){
 					// When a "role" object exists its height replaces the camera-based distance;
 					// e.g. role at y 10, obstacle at y 8 gives 10 - 11.5 + 5 = 3.5, which
 					// triggers.
-					a=role.transform.position.y-(transform.position.y+3.5f)+5;
+					length=role.transform.position.y-(transform.position.y+3.5f)+5;
 				}
-				if(a < 5){
+				if(length < 5){
 					isCam=false;
 					// Sound is spawned only when MusicBtnOn is 0.
 					if(GamePref.sInstance.MusicBtnOn==0){

@@ -27,14 +27,14 @@ public class ThunderParticle : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if (!isThunder) {
-			float a = cam.transform.position.y - transform.position.y;
+			float length = cam.transform.position.y - transform.position.y;
 			GameObject role=GameObject.Find("role");
 			if(role!=null){
 				// Same trigger as the laser: with a "role" object, fires when role y is below
 				// obstacle y + 3.5.
-				a=role.transform.position.y-(transform.position.y+3.5f)+5;
+				length=role.transform.position.y-(transform.position.y+3.5f)+5;
 			}
-			if(a < 5){
+			if(length < 5){
 				isThunder=true;
 				isMusic=true;
 			}

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class WaterFallMusic : MonoBehaviour {
 	private GameObject cam;
-	private AudioSource go;
+	private AudioSource music;
 	private bool isMusic = true;
 
 	// Use this for initialization
@@ -27,8 +27,8 @@ public class WaterFallMusic : MonoBehaviour {
 				isMusic = false;
 				if (GamePref.sInstance.MusicBtnOn == 0)
 				{// 音乐按钮控制
-					go = Instantiate(RENLAVO.DDResourcesDD.Load<GameObject>("Prefabs/MusicWaterFall").transform.GetComponent<AudioSource>());
-					go.transform.SetParent(transform);
+					music = Instantiate(RENLAVO.DDResourcesDD.Load<GameObject>("Prefabs/MusicWaterFall").transform.GetComponent<AudioSource>());
+					music.transform.SetParent(transform);
 				}
 			}
 		}
