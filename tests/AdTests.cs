@@ -5,16 +5,16 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 13 and the ad rules. Spacing state lives in each DDAppodealAD, so the tests use a new one,
-/// made after the game's own (it takes over the SDK stand-in's static listeners; Dispose gives
-/// them back and loads the ads again).
+/// The banner, the rewarded revive and the ad rules. Spacing state lives in each DDAppodealAD, so
+/// the tests use a new one, made after the game's own (it takes over the SDK stand-in's static
+/// listeners; Dispose gives them back and loads the ads again).
 /// </summary>
 public class AdTests : GameTest
 {
     readonly List<bool> bonus = new List<bool>();
 
     [Fact]
-    public void Job13_TheTitleShowsTheBannerAndAnInterstitialRewardsOnTheLoop()
+    public void TheTitleShowsTheBannerAndAnInterstitialRewardsOnTheLoop()
     {
         Host.Run(30);                           // the first interstitial may come 30 s in
         Start();

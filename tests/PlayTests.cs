@@ -3,14 +3,14 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 1-7 and 17, played through the example's scene as a player would.
+/// The game played through the example's scene as a player would: gaps, hazards, death, revive, pass.
 /// </summary>
 public class PlayTests : GameTest
 {
     const string Score = "/Canvas/Game/CurrentS/CurrentScore: ";
 
     [Fact]
-    public void Job1_GapsScoreTheLevelKeepTheBestMoveTheBarAndHideTheTitle()
+    public void GapsScoreTheLevelKeepTheBestMoveTheBarAndHideTheTitle()
     {
         Start();
         var title = Find("/Canvas/Start");
@@ -27,7 +27,7 @@ public class PlayTests : GameTest
     }
 
     [Fact]
-    public void Job2_AnEggHatchesADragonThatTakesTheNextObstacleHit()
+    public void AnEggHatchesADragonThatTakesTheNextObstacleHit()
     {
         Start();
         Play("wait 2", "drag 30", "wait 2", "drag 30", "wait 1.2");
@@ -42,7 +42,7 @@ public class PlayTests : GameTest
     }
 
     [Fact]
-    public void Job3_AnObstacleEndsTheRunThenTapToStartReloads()
+    public void AnObstacleEndsTheRunThenTapToStartReloads()
     {
         Start();
         Play("wait 2", "drag 30", "wait 2", "drag -30", "wait 2");
@@ -59,7 +59,7 @@ public class PlayTests : GameTest
     }
 
     [Fact]
-    public void Job3_TheRisingTowerEndsTheRunAgainAfterARevive()
+    public void TheRisingTowerEndsTheRunAgainAfterARevive()
     {
         Start();
         Play("wait 2", "drag 30", "wait 8");
@@ -70,7 +70,7 @@ public class PlayTests : GameTest
     }
 
     [Fact]
-    public void Job4_TheContinueButtonRevivesTheBallAfterARewardedVideo()
+    public void TheContinueButtonRevivesTheBallAfterARewardedVideo()
     {
         Start();
         Play("wait 2", "drag 30", "wait 2", "drag -30", "wait 2");
@@ -82,7 +82,7 @@ public class PlayTests : GameTest
     }
 
     [Fact]
-    public void Job5_TheFinalPlatformPassesTheLevelAndCarriesTheScore()
+    public void TheFinalPlatformPassesTheLevelAndCarriesTheScore()
     {
         Start();
         Play("wait 2", "drag 30", "wait 2");
@@ -96,7 +96,7 @@ public class PlayTests : GameTest
     }
 
     [Fact]
-    public void Job6_AgainNextAndASecondHideRoleReloadTheScene()
+    public void AgainNextAndASecondHideRoleReloadTheScene()
     {
         Start();
         foreach (var handler in new[] { "call /role AgainBtn", "call /role NextBtn" })
@@ -116,7 +116,7 @@ public class PlayTests : GameTest
     }
 
     [Fact]
-    public void Job7_TheBombCountsDownOnTheBallAndEndsTheRun()
+    public void TheBombCountsDownOnTheBallAndEndsTheRun()
     {
         Start();
         Play("wait 2", "drag 30", "wait 2", "drag 30");
@@ -128,7 +128,7 @@ public class PlayTests : GameTest
     }
 
     [Fact]
-    public void Job7_HazardsCycleHideTheWallsBelowAndTheDragonWakesAsTheBallComes()
+    public void HazardsCycleHideTheWallsBelowAndTheDragonWakesAsTheBallComes()
     {
         Start();
         var beam = Find("/Cylinder/wallItem7/Laser/zhangai").GetComponent<BoxCollider>();
@@ -148,7 +148,7 @@ public class PlayTests : GameTest
     }
 
     [Fact]
-    public void Job17_SmallEffectsRunInTheScene()
+    public void SmallEffectsRunInTheScene()
     {
         Start();
         var combined = Find("/Decor/Combined");

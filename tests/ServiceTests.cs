@@ -5,12 +5,12 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 12, 14, 15, 16 and 18: saved settings, purchases, reports, links, log, rate, more apps.
+/// The services: saved settings, purchases, reports, links, log, rate, more apps.
 /// </summary>
 public class ServiceTests : GameTest
 {
     [Fact]
-    public void Job12_PlayedValuesAreInThePrefsFile()
+    public void PlayedValuesAreInThePrefsFile()
     {
         Start();
         Play("wait 2", "drag 30", "wait 3");
@@ -20,7 +20,7 @@ public class ServiceTests : GameTest
     }
 
     [Fact]
-    public void Job14_PurchasesRegisterBuyRestoreAndNameItems()
+    public void PurchasesRegisterBuyRestoreAndNameItems()
     {
         var iap = DDInterface.sInstance.iap;
         string coins = "coins" + Guid.NewGuid().ToString("N"), vip = "vip" + Guid.NewGuid().ToString("N");
@@ -40,7 +40,7 @@ public class ServiceTests : GameTest
     }
 
     [Fact]
-    public void Job15_StartAndResumeAfter300SecondsReportToTheServer()
+    public void StartAndResumeAfter300SecondsReportToTheServer()
     {
         using (var web = new LocalWeb())
         {
@@ -58,7 +58,7 @@ public class ServiceTests : GameTest
     }
 
     [Fact]
-    public void Job16_TermsAndPrivacyButtonsOpenTheirPages()
+    public void TermsAndPrivacyButtonsOpenTheirPages()
     {
         Start();
         Play("click /Canvas/Start/TermsBtn", "click /Canvas/Start/PrivacyBtn");
@@ -66,7 +66,7 @@ public class ServiceTests : GameTest
     }
 
     [Fact]
-    public void Job18_LogRateAndMoreAppsGoToTheLog()
+    public void LogRateAndMoreAppsGoToTheLog()
     {
         var dd = DDInterface.sInstance;
         Lines.Clear();

@@ -3,14 +3,14 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 8-11: the title screen, the level field, the roles and the colours.
+/// The title screen, the level field, the roles and the colours.
 /// </summary>
 public class TitleTests : GameTest
 {
     const string Roles = "/Canvas/Start/ScrollView/Content/Roles0/";
 
     [Fact]
-    public void Job8_TheTitleShowsTheBannerMutesAndLetsTheBallLeave()
+    public void TheTitleShowsTheBannerMutesAndLetsTheBallLeave()
     {
         Pref.MusicBtnOn = 1;
         Start();
@@ -26,7 +26,7 @@ public class TitleTests : GameTest
     }
 
     [Fact]
-    public void Job9_ATypedLevelReloadsTheSceneAndEachGapScoresIt()
+    public void ATypedLevelReloadsTheSceneAndEachGapScoresIt()
     {
         Start();
         Play("type /Canvas/Start/inputGQ 30", "click /Canvas/Start/inputGQBtn", "wait 2", "drag 30", "wait 0.5");
@@ -35,7 +35,7 @@ public class TitleTests : GameTest
     }
 
     [Fact]
-    public void Job10_ALockedRoleTellsItsLevelAnOpenOneIsChosen()
+    public void ALockedRoleTellsItsLevelAnOpenOneIsChosen()
     {
         Start();
         Play("click " + Roles + "Role1");
@@ -56,7 +56,7 @@ public class TitleTests : GameTest
     [Theory]
     [InlineData(10, 0, 30, "Color31", "Color32", "Color33", "Color58")]
     [InlineData(0, 1, 20, "ColorGreen20", "ColorGreen20", "ZhangAiRole", "Color57")]
-    public void Job11_MaterialsFollowTheColourIndexAndPlayerMode(int role, int mode, int colour,
+    public void MaterialsFollowTheColourIndexAndPlayerMode(int role, int mode, int colour,
         string column, string wall, string obstacle, string sky)
     {
         Pref.PlayerIndex哪个角色 = role;
